@@ -1310,6 +1310,12 @@ namespace SpamBeeOutlookAddin
         DebugWriteLine("AddinModule_AddinStartupComplete - Thread ID " + Thread.CurrentThread.ManagedThreadId.ToString());
         TheWindowsFormsSynchronizationContext = SynchronizationContext.Current ??
                                                 new WindowsFormsSynchronizationContext();
+        StopPhishing.stopPhishing.OnReportUpdate += (o, args) => TheWindowsFormsSynchronizationContext.Post(state =>
+        {
+          reportsDB?.UpdateStatus((string)args.update["uid"], (string)args.update["status"]);
+          showNotification();
+        }, null);
+        StopPhishing.stopPhishing.Start();
         reportsDB = new userReportsDB();
       }
       catch (Exception ex)
@@ -1348,6 +1354,7 @@ namespace SpamBeeOutlookAddin
     {
       try
       {
+        StopPhishing.stopPhishing.Stop();
         if (reportsDB != null)
           reportsDB.closeDatabase();
         reportsDB = null;

@@ -230,6 +230,7 @@ namespace StopPhishing
         internal static void OnReportStatus(SocketIOResponse response)
         {
             AddinModule.DebugWriteLine("SocketIO - OnReportStatus");
+            OnReportUpdate(null, new onReportUpdateEventArgs { update = JObject.Parse(response.GetValue<object>(0).ToString()) });
             return;
         }
 
@@ -882,7 +883,7 @@ namespace StopPhishing
 
                 HttpClient httpClient = new HttpClient();
                 httpClient.Timeout = TimeSpan.FromMinutes(2);
-                string url = "https://services.valbemex.com/spambee/verifyphishing?hash32_gsb_base=" + urlHash.ToString();
+                string url = SpamBeeOutlookAddin.Properties.Resources.UrlVerifyPhishing + urlHash.ToString();
                 string gadget_id = Settings.Default.GadgetID;
                 httpClient.DefaultRequestHeaders.Add("Valbemex-id", gadget_id);
 
