@@ -178,7 +178,7 @@ namespace StopPhishing
         {
             AddinModule.DebugWriteLine($"SocketIO - RE-CONNECTED - {e} - Thread ID {Thread.CurrentThread.ManagedThreadId}");
             if (socket != sender){
-                AddinModule.DebugWriteLine($"SocketIO - RE-CONNECTED - sender is not socket, event ignored {sender.ToString()} vs {socket.ToString()}",true);
+                AddinModule.DebugWriteLine($"SocketIO - RE-CONNECTED - sender is not socket, event ignored {sender.ToString()} vs {socket?.ToString()}",true);
                 deactivateHandlers(sender as SocketIO);
                 (sender as SocketIO).DisconnectAsync();
                 return;
@@ -214,7 +214,7 @@ namespace StopPhishing
         {
             AddinModule.DebugWriteLine($"SocketIO - DISCONNECTED - {e} - Thread ID {Thread.CurrentThread.ManagedThreadId}");
             if (socket != sender){
-                AddinModule.DebugWriteLine($"SocketIO - DISCONNECTED - sender is not socket, event ignored {sender.ToString()} vs {socket.ToString()}", true);
+                AddinModule.DebugWriteLine($"SocketIO - DISCONNECTED - sender is not socket, event ignored {sender.ToString()} vs {socket?.ToString()}", true);
                 deactivateHandlers(sender as SocketIO);
                 (sender as SocketIO).DisconnectAsync();
                 return;
@@ -436,6 +436,7 @@ namespace StopPhishing
             } catch (Exception e) {
                 AddinModule.DebugWriteLine("DownloadDatabase - Exception:" + e.Message + " Trace:" + e.StackTrace);
                 if (!callbacked) {
+                    await Task.Delay(60000);
                     if (callback != null) callback();
                 }
             }
