@@ -84,7 +84,8 @@ function isPhishing(link) {
 
 function linksOf(eml) {
   if (!/https?:\/\//i.test(eml) && /^[A-Za-z0-9+/=\s]+$/.test(eml)) eml = Buffer.from(eml, 'base64').toString('utf8');
-  let text = eml.replace(/=\r?\n/g, '').replace(/=([0-9A-F]{2})/g, (m, h) => String.fromCharCode(parseInt(h, 16)));
+  let text = !/quoted-printable/i.test(eml) ? eml
+    : eml.replace(/=\r?\n/g, '').replace(/=([0-9A-F]{2})/g, (m, h) => String.fromCharCode(parseInt(h, 16)));
   const b64 = /Content-Transfer-Encoding:\s*base64[^]*?\r?\n\r?\n([A-Za-z0-9+/=\r\n]+)/gi;
   for (let m; (m = b64.exec(eml));) text += '\n' + Buffer.from(m[1], 'base64').toString('utf8');
   return (text.match(/https?:\/\/[^\s"'<>()]+/gi) || []).map((u) => {
