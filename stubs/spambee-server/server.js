@@ -1,7 +1,7 @@
 // Stand-in for the SpamBee service (not the real one), written from the add-in's calls: reports, phishing list, push, version.
 // Data (folder SPAMBEE_DATA, default data/ beside this file): phishing.txt (read again whenever it changes) and latest.json.
-// A reset is this process's start: the list is served fresh with ids and times from then on, so an add-in whose reset
-// time is older than the start gets 204 from the updates request and downloads the whole database again.
+// A reset is the last change of phishing.txt before this process started: the list is served with ids and times from
+// then on, so an add-in whose reset time is older gets 204 from the updates request and downloads the whole database again.
 const fs = require('fs');
 const http = require('http');
 const path = require('path');
@@ -12,7 +12,7 @@ const XXH = require('xxhashjs');
 const port = Number(process.env.PORT) || 5080;
 const dataDir = process.env.SPAMBEE_DATA || path.join(__dirname, 'data');
 const listFile = path.join(dataDir, 'phishing.txt');
-const resetTime = Date.now();
+const resetTime = fs.existsSync(listFile) ? Math.floor(fs.statSync(listFile).mtimeMs) : Date.now();
 let lastTime = resetTime;
 let nextId = 1;
 let entries = new Map(); // line key -> { link, full, id, time }
@@ -36,9 +36,8 @@ function readList() {
   return list;
 }
 
-function reloadList() {
+function reloadList(time = lastTime = Math.max(Date.now(), lastTime + 1)) {
   const list = readList();
-  const time = lastTime = Math.max(Date.now(), lastTime + 1);
   const changes = [];
   for (const [key, e] of entries) {
     if (list.has(key)) continue;
@@ -176,7 +175,7 @@ io.on('connection', (socket) => {
   socket.on('disconnect', () => console.log(`socket disconnected ${socket.id}`));
 });
 
-reloadList();
+reloadList(resetTime);
 fs.watchFile(listFile, { interval: 300 }, () => {
   const changes = reloadList();
   if (!changes.length) return;

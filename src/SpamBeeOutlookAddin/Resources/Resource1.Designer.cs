@@ -93,7 +93,7 @@ namespace SpamBeeOutlookAddin.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SPAMBEE has news about your reports: click here to see their status in....
+        ///   Looks up a localized string similar to SPAMBEE has news about your reports: click here to see them now. The s....
         /// </summary>
         internal static string notificationText {
             get {
