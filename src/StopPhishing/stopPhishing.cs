@@ -1156,7 +1156,7 @@ namespace StopPhishing
             bool phishingDetected = false;
 
             int expecting = uriStringArray.Count;
-            foreach(string uriString in uriStringArray)
+            foreach(string uriString in uriStringArray.ToList())
             {
                 try {
                     string inspectedUri = Regex.Replace(uriString, "^https://.*?\\.safelinks\\.protection\\.outlook\\.com/\\?url=", "", RegexOptions.IgnoreCase | RegexOptions.ECMAScript);
