@@ -71,6 +71,12 @@ namespace AddinExpress.OL
             }
         }
 
+        // a region is part of the Outlook window: showing it leaves the focus where it is
+        protected override bool ShowWithoutActivation
+        {
+            get { return true; }
+        }
+
         internal void RaiseAfterFormShow()
         {
             ADXAfterFormShow?.Invoke();
