@@ -40,8 +40,7 @@ namespace SpamBeeOutlookAddin.Tests
             Assert.False(Settings.Default.MoveReportsToJunk);
 
             MailItemClass mail = f.Mail("Monthly report");
-            f.Select(mail);
-            f.Ui(() => f.Control<ADXRibbonSplitButton>("adxRibbonSplitButton2").Click(f.Explorer));
+            f.ClickReport(mail);
             reportEmailView view = f.WaitForForm<reportEmailView>();
             f.Ui(() => view.reportButton.PerformClick());
             f.WaitForForm<singleReportSentView>();
@@ -54,8 +53,7 @@ namespace SpamBeeOutlookAddin.Tests
         public void FeedbackOnAReportUpdatesItsStatusAndNotifies()
         {
             MailItemClass mail = f.Mail("Invoice 42");
-            f.Select(mail);
-            f.Ui(() => f.Control<ADXRibbonSplitButton>("adxRibbonSplitButton2").Click(f.Explorer));
+            f.ClickReport(mail);
             reportEmailView view = f.WaitForForm<reportEmailView>();
             f.Ui(() =>
             {

@@ -105,6 +105,13 @@ namespace SpamBeeOutlookAddin.Tests
             Events.RaiseExplorerSelectionChange(Explorer);
         });
 
+        // the REPORT button of the Mail ribbon, with these mails selected
+        public void ClickReport(params MailItem[] mails)
+        {
+            Select(mails);
+            Ui(() => Control<ADXRibbonSplitButton>("adxRibbonSplitButton2").Click(Explorer));
+        }
+
         public bool PhishingAlertShown() =>
             Ui(() => Module.regionsFormsManager.Items[2].GetCurrentForm()?.Visible == true);
 

@@ -24,8 +24,7 @@ namespace SpamBeeOutlookAddin.Tests
         public void ReportButtonShowsTheMailSendsItMovesItToJunkAndListsIt()
         {
             MailItemClass mail = f.Mail("Luxury watches");
-            f.Select(mail);
-            f.Ui(() => f.Control<ADXRibbonSplitButton>("adxRibbonSplitButton2").Click(f.Explorer));
+            f.ClickReport(mail);
             reportEmailView view = f.WaitForForm<reportEmailView>();
             Assert.Equal("Watch Outlet <offers@deals.example.com>", f.Ui(() => view.fromLabel.Text));
             Assert.Equal(mail.Subject, f.Ui(() => view.subjectLabel.Text));
@@ -54,8 +53,7 @@ namespace SpamBeeOutlookAddin.Tests
         public void SeveralMailsAreReportedThroughThePagerAndTheProgressBar()
         {
             MailItemClass first = f.Mail("Congratulations"), second = f.Mail("Team lunch");
-            f.Select(first, second);
-            f.Ui(() => f.Control<ADXRibbonSplitButton>("adxRibbonSplitButton2").Click(f.Explorer));
+            f.ClickReport(first, second);
             reportMultipleEmailsView view = f.WaitForForm<reportMultipleEmailsView>();
             Assert.StartsWith("2 ", f.Ui(() => view.numbering.Text));
 
