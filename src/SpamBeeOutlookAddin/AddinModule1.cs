@@ -419,7 +419,7 @@ namespace SpamBeeOutlookAddin
         {
           if (account.SmtpAddress != null) Addresses.Add(account.SmtpAddress);
           if (account.UserName != null) Names.Add(account.UserName);
-          if (account.DisplayName != null && account.DisplayName.CompareTo(account.UserName) >= 0)
+          if (account.DisplayName != null && account.DisplayName.CompareTo(account.UserName) != 0)
             Names.Add(account.DisplayName);
         }
 
@@ -428,7 +428,7 @@ namespace SpamBeeOutlookAddin
           if (recipient != null)
           {
             if (recipient.Name != null)
-              foreach (string s in recipient.Name.Split(' '))
+              foreach (string s in recipient.Name.Split(new[] {' '}, StringSplitOptions.RemoveEmptyEntries))
                 Names.Add(s);
             if (recipient.Address != null) Addresses.Add(recipient.Address);
           }
@@ -556,6 +556,7 @@ namespace SpamBeeOutlookAddin
           {
             // inspector
             emailsToBeReported.Add((currentWindow as Outlook.Inspector).CurrentItem as Outlook.MailItem);
+            currentItemFolder = emailsToBeReported[0].Parent as Outlook.MAPIFolder;
           }
         }
         catch (Exception ex)
@@ -915,7 +916,8 @@ namespace SpamBeeOutlookAddin
           return string.Empty;
         }
 
-        var header2 = Regex.Replace(header, "^Content-(Type|Transfer).*", "", RegexOptions.IgnoreCase);
+        var header2 = Regex.Replace(header, "^Content-(Type|Transfer).*\n?", "",
+          RegexOptions.IgnoreCase | RegexOptions.Multiline);
         header2 += "Content-Type: text/html; charset=utf-8\n" +
                    "Content-Transfer-Encoding: quoted-printable\n\n";
         payload = header2;
@@ -984,10 +986,11 @@ namespace SpamBeeOutlookAddin
 
         try
         {
+          string fileTempPath = null;
           try
           {
             MailItem.Item = (Microsoft.Office.Interop.Outlook.MailItem) item;
-            string fileTempPath = Path.GetTempFileName();
+            fileTempPath = Path.GetTempFileName();
             MailItem.SaveAs(fileTempPath, 1031);
             payload = File.ReadAllText(fileTempPath);
             File.Delete(fileTempPath);
@@ -999,6 +1002,7 @@ namespace SpamBeeOutlookAddin
             payload = (item as Outlook.MailItem).Body;
             var header = getMessageHeader(item);
             payload = createMailReport(header, payload);
+            if (fileTempPath != null) File.Delete(fileTempPath);
           }
         }
         catch (Exception exception)
@@ -1213,9 +1217,9 @@ namespace SpamBeeOutlookAddin
               environment = "could not get os info";
             }
 
-            string contents = "{\"errorMessage\":\"" + errorMessage + "\"";
-            contents += ",\"exceptionMessage\":\"" + exceptionMessage + "\"";
-            contents += ",\"stackTrace\":\"" + stackTrace + "\"";
+            string contents = "{\"errorMessage\":" + JsonConvert.ToString(errorMessage);
+            contents += ",\"exceptionMessage\":" + JsonConvert.ToString(exceptionMessage);
+            contents += ",\"stackTrace\":" + JsonConvert.ToString(stackTrace);
             contents += ",\"logs\":\"" + logFileString + "\"";
             contents += ",\"version\":\"" + this.GetType().Assembly.GetName().Version.ToString() + "\"";
             contents += ",\"environment\":\"Module " + AddinName + " / " +
@@ -1235,8 +1239,10 @@ namespace SpamBeeOutlookAddin
               dataStream.Write(byteArray, 0, byteArray.Length);
             }
 
-            HttpWebResponse response = (HttpWebResponse) httpWebRequest.GetResponse();
-            var responseData = new StreamReader(response.GetResponseStream()).ReadToEnd();
+            using (HttpWebResponse response = (HttpWebResponse) httpWebRequest.GetResponse())
+            {
+              var responseData = new StreamReader(response.GetResponseStream()).ReadToEnd();
+            }
           }
           catch
           {
@@ -1656,7 +1662,15 @@ namespace SpamBeeOutlookAddin
         Interlocked.Increment(ref urlCounter);
         caller.BeginInvoke(URLs, ar =>
         {
-          caller.EndInvoke(ar);
+          try
+          {
+            caller.EndInvoke(ar);
+          }
+          catch (Exception exception)
+          {
+            URLs.Clear();
+            DebugWriteLine("checkEmailForPhishing - Exception checking urls:" + exception.Message, true);
+          }
           Interlocked.Decrement(ref urlCounter);
         }, null);
         try
@@ -1822,6 +1836,7 @@ namespace SpamBeeOutlookAddin
 
     private bool checkLatestVersion()
     {
+      HttpWebResponse response = null;
       try
       {
         if (!InternetConnection.IsConnectedToInternet())
@@ -1834,7 +1849,7 @@ namespace SpamBeeOutlookAddin
         byte[] byteArray = System.Text.Encoding.ASCII.GetBytes("");
         httpWebRequest.Method = "GET";
         httpWebRequest.ContentType = "application/x-www-form-urlencoded";
-        HttpWebResponse response = (HttpWebResponse) httpWebRequest.GetResponse();
+        response = (HttpWebResponse) httpWebRequest.GetResponse();
         var latest = new StreamReader(response.GetResponseStream()).ReadToEnd();
 
         if (response != null)
@@ -1884,6 +1899,10 @@ namespace SpamBeeOutlookAddin
       {
         DebugWriteLine("checkLatestVersion - Exception while checking version " + ex.Message + " " + ex.StackTrace, true);
         return false;
+      }
+      finally
+      {
+        response?.Close();
       }
     }
 

@@ -16,8 +16,9 @@ namespace SpamBeeOutlookAddin
       Directory.CreateDirectory(folder);
       connection = new SQLiteConnection("Data Source=" + Path.Combine(folder, "reports.sqlite"));
       connection.Open();
-      command("CREATE TABLE IF NOT EXISTS reports (UID TEXT, dateTime INTEGER, sender TEXT, subject TEXT, status TEXT, " +
-              "feedbackRequested INTEGER, privacy INTEGER, spamfolder INTEGER)").ExecuteNonQuery();
+      using (SQLiteCommand cmd = command("CREATE TABLE IF NOT EXISTS reports (UID TEXT, dateTime INTEGER, sender TEXT, " +
+               "subject TEXT, status TEXT, feedbackRequested INTEGER, privacy INTEGER, spamfolder INTEGER)"))
+        cmd.ExecuteNonQuery();
     }
 
     private SQLiteCommand command(string sql, params object[] values)
@@ -32,22 +33,25 @@ namespace SpamBeeOutlookAddin
     internal void AddReport(userReport report)
     {
       AddinModule.DebugWriteLine("userReportsDB.AddReport - " + report.UID);
-      command("INSERT INTO reports VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)", report.UID, report.dateTime.Ticks,
-        report.sender, report.subject, report.status, report.feedbackRequested, report.privacy, report.spamfolder).ExecuteNonQuery();
+      using (SQLiteCommand cmd = command("INSERT INTO reports VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)", report.UID,
+               report.dateTime.Ticks, report.sender, report.subject, report.status, report.feedbackRequested, report.privacy,
+               report.spamfolder))
+        cmd.ExecuteNonQuery();
     }
 
     internal void UpdateStatus(string UID, string status)
     {
       AddinModule.DebugWriteLine("userReportsDB.UpdateStatus - " + UID + " " + status);
-      command("UPDATE reports SET status = @p0 WHERE UID = @p1", status, UID).ExecuteNonQuery();
+      using (SQLiteCommand cmd = command("UPDATE reports SET status = @p0 WHERE UID = @p1", status, UID))
+        cmd.ExecuteNonQuery();
     }
 
     // newest first
     internal List<userReport> GetReports(DateTime since)
     {
       List<userReport> reports = new List<userReport>();
-      using (SQLiteDataReader reader = command("SELECT * FROM reports WHERE dateTime >= @p0 ORDER BY dateTime DESC",
-               since.Ticks).ExecuteReader())
+      using (SQLiteCommand cmd = command("SELECT * FROM reports WHERE dateTime >= @p0 ORDER BY dateTime DESC", since.Ticks))
+      using (SQLiteDataReader reader = cmd.ExecuteReader())
       {
         while (reader.Read())
           reports.Add(new userReport(reader[0] as string, new DateTime(reader.GetInt64(1)), reader.GetInt64(5) != 0,

@@ -50,6 +50,17 @@ namespace SpamBeeOutlookAddin.Tests
         }
 
         [Fact]
+        public void ARecipientNameWithTwoSpacesIsAnonymisedWhole()
+        {
+            f.ClickReport(f.Mail("Monthly report"));
+            reportEmailView view = f.WaitForForm<reportEmailView>();
+            f.Ui(() => view.viewEML.PerformClick());
+            string eml = f.Ui(() => f.WaitForForm<singleEMLView>().singleEMLContent.Text);
+            Assert.Contains("Subject: Monthly report", eml);
+            Assert.DoesNotContain("Martin", eml);
+        }
+
+        [Fact]
         public void SeveralMailsAreReportedThroughThePagerAndTheProgressBar()
         {
             MailItemClass first = f.Mail("Congratulations"), second = f.Mail("Team lunch");
@@ -104,6 +115,7 @@ namespace SpamBeeOutlookAddin.Tests
             Assert.Empty(f.Ui(() => Application.OpenForms.OfType<reportEmailView>().Where(v => v.Visible).ToList()));
             OutlookFixture.WaitForLog("Parcel Service <tracking@parcel.example.com>: Your parcel");
             OutlookFixture.WaitFor(() => !mail.UnRead, "the mail marked read");
+            OutlookFixture.WaitFor(() => mail.Parent == f.App.Junk, "the mail moved to Junk E-mail");
             f.Ui(() => f.App.CloseWindow(inspector));
         }
 
