@@ -87,25 +87,31 @@ namespace StopPhishing
 
         internal static bool CheckedIds(string mailId)
         {
-            return checkedMailIds.ContainsKey(mailId);
+            lock (checkedMailIds)
+            {
+                return checkedMailIds.ContainsKey(mailId);
+            }
         }
 
         internal static bool? AlreadyChecked(string mailId)
         {
             cachedCheck check;
-            if (checkedMailIds.TryGetValue(mailId, out check))
+            lock (checkedMailIds)
             {
-                if ((DateTime.UtcNow - check.dateTime).TotalSeconds < 120)
+                if (checkedMailIds.TryGetValue(mailId, out check))
                 {
-                    return check.positive;
+                    if ((DateTime.UtcNow - check.dateTime).TotalSeconds < 120)
+                    {
+                        return check.positive;
+                    } else
+                    {
+                        checkedMailIds.Remove(mailId);
+                        return null;
+                    }
                 } else
                 {
-                    checkedMailIds.Remove(mailId);
                     return null;
                 }
-            } else
-            {
-                return null;
             }
         }
 
@@ -113,16 +119,19 @@ namespace StopPhishing
         {
             lastMailIdChecked = mailId;
             cachedCheck check;
-            if (checkedMailIds.TryGetValue(mailId, out check))
+            lock (checkedMailIds)
             {
-                if (check.positive == positive) return;
-                check.positive=positive;
-                check.dateTime=DateTime.UtcNow;
-                checkedMailIds[mailId] = check;
-            }
-            else
-            {
-                checkedMailIds.Add(mailId, new cachedCheck(positive));
+                if (checkedMailIds.TryGetValue(mailId, out check))
+                {
+                    if (check.positive == positive) return;
+                    check.positive=positive;
+                    check.dateTime=DateTime.UtcNow;
+                    checkedMailIds[mailId] = check;
+                }
+                else
+                {
+                    checkedMailIds.Add(mailId, new cachedCheck(positive));
+                }
             }
             if (updateTimer == null) setClearCacheTimer();
         }
@@ -138,7 +147,10 @@ namespace StopPhishing
         }
 
         private static void clearCheckCache(object source, ElapsedEventArgs e) {
-            checkedMailIds.Clear();
+            lock (checkedMailIds)
+            {
+                checkedMailIds.Clear();
+            }
         }
 
         internal static void Reconnect()
@@ -307,12 +319,12 @@ namespace StopPhishing
 
                 try {
                     AddinModule.DebugWriteLine("connectToPushProxy - connecting - Thread ID " + Thread.CurrentThread.ManagedThreadId.ToString());
+                    disconnectFromProxy();
+                    AddinModule.DebugWriteLine("connectToPushProxy - disconnected");
+
                     lock (lockSocket) {
                         socketConnecting = true;
                     }
-
-                    disconnectFromProxy();
-                    AddinModule.DebugWriteLine("connectToPushProxy - disconnected");
 
                     var _options = new SocketIOOptions
                     {
@@ -403,6 +415,7 @@ namespace StopPhishing
             {
                 AddinModule.DebugWriteLine("downloadDatabase - download all database- Thread Id : " + Thread.CurrentThread.ManagedThreadId.ToString());
                 stopPhishing.Stop();
+                shutdown = false;
                 HttpClient httpClient = new HttpClient();
                 httpClient.Timeout = TimeSpan.FromMinutes(2);
                 Task<HttpResponseMessage> httpRequest = httpClient.GetAsync(SpamBeeOutlookAddin.Properties.Resources.UrlDatabase);
@@ -497,6 +510,7 @@ namespace StopPhishing
                                     {
                                         Array.Resize(ref ids, ids.Length + 1);
                                         ids[ids.Length - 1] = id;
+                                        hashLinkArray[hash] = ids;
                                     }
                                     else
                                     {
@@ -581,6 +595,7 @@ namespace StopPhishing
                 try
                 {
                     HttpResponseMessage response = await httpClient.GetAsync(url);
+                    httpClient.Dispose();
                     switch (response.StatusCode)
                     {
                         case HttpStatusCode.Accepted:
@@ -889,6 +904,7 @@ namespace StopPhishing
                 httpClient.DefaultRequestHeaders.Add("Valbemex-id", gadget_id);
 
                 HttpResponseMessage response = await httpClient.GetAsync(url);
+                httpClient.Dispose();
                 if ((response.StatusCode == HttpStatusCode.OK) || (response.StatusCode == HttpStatusCode.Accepted))
                 {
                     AddinModule.DebugWriteLine("checkHostHash - check hash request success");
@@ -959,11 +975,13 @@ namespace StopPhishing
                 else
                 {
                     AddinModule.DebugWriteLine("checkHostHash - unexpected response :" + response.StatusCode.ToString());
+                    onPhishingCallback(0);
                 }
             }
             catch (Exception e)
             {
                 AddinModule.DebugWriteLine("checkHostHash : Exception calling StopPhishing API :" + e.Message);
+                onPhishingCallback(0);
             }
         }
 
@@ -1007,7 +1025,9 @@ namespace StopPhishing
                     
                     if (query.Length > 0) {
                         hashCanon = XXH(h + port + path + query);
-                        if ((hashLinkArray.ContainsKey(hashCanon)) && (!hashLinkFalsePositive.Contains(hashCanon)))
+                        bool listed;
+                        lock (lockDBMT) listed = (hashLinkArray.ContainsKey(hashCanon)) && (!hashLinkFalsePositive.Contains(hashCanon));
+                        if (listed)
                         {
                             AddinModule.DebugWriteLine("Hash for " + h + port + path + query + " = " + hashCanon.ToString());
                             checkHostHash(hostname, hashCanon, hashFullCanonLink, onPhishingCallback);
@@ -1036,7 +1056,9 @@ namespace StopPhishing
 
                         hashCanon = XXH(h + port + p);
 
-                        if ((hashLinkArray.ContainsKey(hashCanon)) && (!hashLinkFalsePositive.Contains(hashCanon)))
+                        bool listed;
+                        lock (lockDBMT) listed = (hashLinkArray.ContainsKey(hashCanon)) && (!hashLinkFalsePositive.Contains(hashCanon));
+                        if (listed)
                         {
                             checkHostHash(h, hashCanon, hashFullCanonLink, onPhishingCallback);
                             AddinModule.DebugWriteLine("URL : " + h + port + p + " hashFullCanonLink=" + hashFullCanonLink + " , hashCanonLink=" + hashCanon.ToString() + " probably phishing");
@@ -1176,16 +1198,18 @@ namespace StopPhishing
                         stopPhishing.checkURL(
                             inspectedUri,
                             new Action<uint>((hash) => {
-                                expecting--;
                                 if (hash != 0)
                                 {
                                     phishingDetected = true;
-                                    phishingUris.Add(inspectedUri);
-                                    lastPhishingUris.Add(inspectedUri);
-                                    lastPhishingHash.Add(hash);
+                                    lock (phishingUris)
+                                    {
+                                        phishingUris.Add(inspectedUri);
+                                        lastPhishingUris.Add(inspectedUri);
+                                        lastPhishingHash.Add(hash);
+                                    }
                                     AddinModule.DebugWriteLine("checkURLs - PHISHING DETECTED - URL : " + inspectedUri);
                                 }
-                                if (expecting == 0)
+                                if (Interlocked.Decrement(ref expecting) == 0)
                                 {
                                     expecting = -1;
                                     t.Start();
@@ -1194,10 +1218,15 @@ namespace StopPhishing
                             })
                         );
                     }
+                    else if (Interlocked.Decrement(ref expecting) == 0)
+                    {
+                        expecting = -1;
+                        t.Start();
+                    }
                 } catch (Exception e)
                 {
                     AddinModule.DebugWriteLine("checkURLs - Got Exception " + e.Message + " " + e.StackTrace,true);
-                    if (expecting == 0)
+                    if (Interlocked.Decrement(ref expecting) == 0)
                     {
                         expecting = -1;
                         t.Start();
@@ -1278,34 +1307,40 @@ namespace StopPhishing
 
                     if (lastMailIdChecked != null)
                     {
-                        checkedMailIds[lastMailIdChecked] = new cachedCheck(false);
+                        lock (checkedMailIds)
+                        {
+                            checkedMailIds[lastMailIdChecked] = new cachedCheck(false);
+                        }
                         lastMailIdChecked = null;
                     }
 
-                    foreach(uint phishingHash in lastPhishingHash)
+                    lock (lockDBMT)
                     {
-                        uint[] ids;
-                        if(hashLinkArray.TryGetValue(phishingHash, out ids))
+                        foreach(uint phishingHash in lastPhishingHash)
                         {
-                            if (ids.Length > 0)
+                            uint[] ids;
+                            if(hashLinkArray.TryGetValue(phishingHash, out ids))
                             {
-                                AddinModule.DebugWriteLine("FalsePositive - will remove hashes from hashLinkById, number is " + ids.Length);
-                                foreach(uint id in ids)
+                                if (ids.Length > 0)
                                 {
-                                    hashLinkById.Remove(id);
+                                    AddinModule.DebugWriteLine("FalsePositive - will remove hashes from hashLinkById, number is " + ids.Length);
+                                    foreach(uint id in ids)
+                                    {
+                                        hashLinkById.Remove(id);
+                                    }
+                                } else
+                                {
+                                    AddinModule.DebugWriteLine("FalsePositive - no ids found for hash " + phishingHash.ToString());
                                 }
-                            } else
-                            {
-                                AddinModule.DebugWriteLine("FalsePositive - no ids found for hash " + phishingHash.ToString());
+                                hashLinkArray.Remove(phishingHash);
+                                hashLinkFalsePositive.Add(phishingHash);
                             }
-                            hashLinkArray.Remove(phishingHash);
-                            hashLinkFalsePositive.Add(phishingHash);
+                            else
+                            {
+                                AddinModule.DebugWriteLine("FalsePositive - hash not found in hashLinkArray :" + phishingHash.ToString());
+                            }
+                            saveDB(latestTimeStamp);
                         }
-                        else
-                        {
-                            AddinModule.DebugWriteLine("FalsePositive - hash not found in hashLinkArray :" + phishingHash.ToString());
-                        }
-                        saveDB(latestTimeStamp);
                     }
 
                     var jsonContent = new JObject();

@@ -57,6 +57,18 @@ namespace SpamBeeOutlookAddin.Tests
         }
 
         [Fact]
+        public void ALinkRemovedFromTheServiceListTakesAllItsIdsAlong()
+        {
+            string list = Path.Combine(OutlookFixture.ServerData, "phishing.txt"), text = File.ReadAllText(list);
+            long size = new FileInfo(f.DbFile).Length;
+            File.WriteAllText(list, text + "\ntwice.example.com/\ntwice.example.com/ twice.example.com/x\n");
+            OutlookFixture.WaitFor(() => new FileInfo(f.DbFile).Length == size + 16, "two ids of one link in urldb.bin");
+            File.WriteAllText(list, text + "\ntwice.example.com/ twice.example.com/x\n");
+            OutlookFixture.WaitFor(() => new FileInfo(f.DbFile).Length < size + 16, "the removal in urldb.bin");
+            Assert.Equal(size, new FileInfo(f.DbFile).Length);
+        }
+
+        [Fact]
         public void NoCheckIsMadeWithTheOptionOff()
         {
             Settings.Default.stopPhishing = false;
