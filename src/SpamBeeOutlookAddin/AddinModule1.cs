@@ -171,7 +171,7 @@ namespace SpamBeeOutlookAddin
           ts.InspectorItemTypes = ADXOlInspectorItemTypes.NULL;
           ts.ExplorerItemTypes = ADXOlExplorerItemTypes.NULL;
           for (int j = 0; j < ts.FormInstanceCount; j++)
-            ((AddinExpress.Extensions.ADXForm)ts.FormInstances(j)).Hide();
+            ts.FormInstances(j).Hide();
         }
       }
       catch (Exception ex)
@@ -189,7 +189,7 @@ namespace SpamBeeOutlookAddin
           phishingRibbon.ExplorerItemTypes = ADXOlExplorerItemTypes.excMailItem;
         else
           phishingRibbon.InspectorItemTypes = ADXOlInspectorItemTypes.inmNormalMailItem;
-        ((AddinExpress.Extensions.ADXForm)phishingRibbon.GetCurrentForm())?.Hide();
+        phishingRibbon.GetCurrentForm()?.Hide();
       }
       catch (Exception ex)
       {
@@ -214,7 +214,7 @@ namespace SpamBeeOutlookAddin
         if (phishingRibbon.GetCurrentForm() != null)
         {
           phishingRibbon.GetCurrentForm().RegionState = ADXRegionState.rsNormal;
-          ((AddinExpress.Extensions.ADXForm)phishingRibbon.GetCurrentForm()).Show();
+          phishingRibbon.GetCurrentForm().Show();
         }
       }
       catch (Exception ex)
@@ -264,9 +264,9 @@ namespace SpamBeeOutlookAddin
             if (frm != null)
             {
               frm.RegionState = ADXRegionState.rsNormal;
-              ((AddinExpress.Extensions.ADXForm)frm).Visible = true;
-              ((AddinExpress.Extensions.ADXForm)frm).Show();
-              ((AddinExpress.Extensions.ADXForm)frm).Activate();
+              frm.Visible = true;
+              frm.Show();
+              frm.Activate();
               targetForm = frm;
             }
             else
@@ -285,7 +285,7 @@ namespace SpamBeeOutlookAddin
               if (tempForm != null)
               {
                 if (tempForm != frm)
-                  ((AddinExpress.Extensions.ADXForm)tempForm).Hide();
+                  tempForm.Hide();
               }
             }
         }
@@ -606,7 +606,7 @@ namespace SpamBeeOutlookAddin
                     {
                       singleEMLView frmDisplayed = (singleEMLView) formDisplayed as singleEMLView;
                       frmDisplayed.singleEMLContent.Text = cutEML(msgBody);
-                      ((AddinExpress.Extensions.ADXForm)frmDisplayed).Activate();
+                      frmDisplayed.Activate();
                       clickOnViewEMLHandler = null;
                     });
                   };
@@ -734,7 +734,7 @@ namespace SpamBeeOutlookAddin
                   {
                     ((multipleEMLView) frmDisplayed).reportsList = reports;
                     ((multipleEMLView) frmDisplayed).displayReport(0);
-                    ((AddinExpress.Extensions.ADXForm)((multipleEMLView) frmDisplayed)).Activate();
+                    frmDisplayed.Activate();
                     clickOnViewEMLHandler = null;
                   });
                 };
@@ -830,7 +830,7 @@ namespace SpamBeeOutlookAddin
                         {
                           frmProgress.progressBar1.Value++;
                           frmProgress.progressBar1.Update();
-                          ((AddinExpress.Extensions.ADXForm)frmProgress).Show();
+                          frmProgress.Show();
                         }
 
                         itemMail = null;

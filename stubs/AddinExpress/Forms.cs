@@ -7,13 +7,6 @@ using System.Windows.Forms;
 using AddinExpress.MSO;
 using Outlook = Microsoft.Office.Interop.Outlook;
 
-namespace AddinExpress.Extensions
-{
-    public class ADXForm : Form
-    {
-    }
-}
-
 namespace AddinExpress.OL
 {
     public enum ADXRegionState { rsNormal, rsMinimized, rsHidden }
@@ -52,7 +45,7 @@ namespace AddinExpress.OL
         public Exception Exception { get; }
     }
 
-    public class ADXOlForm : AddinExpress.Extensions.ADXForm
+    public class ADXOlForm : Form
     {
         private ADXRegionState regionState;
 
