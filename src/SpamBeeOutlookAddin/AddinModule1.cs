@@ -166,7 +166,7 @@ namespace SpamBeeOutlookAddin
         if (regionsFormsManager == null || regionsFormsManager.Items.Count < 1) return;
         for (int i = 0; i < regionsFormsManager.Items.Count; i++)
         {
-          regionsFormsManager.Items[i].DefaultRegionState = ADXRegionState.rsHidden;
+          regionsFormsManager.Items[i].DefaultRegionState = ADXRegionState.Hidden;
           ADXOlFormsCollectionItem ts = regionsFormsManager.Items[i];
           ts.InspectorItemTypes = ADXOlInspectorItemTypes.NULL;
           ts.ExplorerItemTypes = ADXOlExplorerItemTypes.NULL;
@@ -186,9 +186,9 @@ namespace SpamBeeOutlookAddin
       {
         ADXOlFormsCollectionItem phishingRibbon = regionsFormsManager.Items[2];
         if (window is Outlook.Explorer)
-          phishingRibbon.ExplorerItemTypes = ADXOlExplorerItemTypes.excMailItem;
+          phishingRibbon.ExplorerItemTypes = ADXOlExplorerItemTypes.olMailItem;
         else
-          phishingRibbon.InspectorItemTypes = ADXOlInspectorItemTypes.inmNormalMailItem;
+          phishingRibbon.InspectorItemTypes = ADXOlInspectorItemTypes.olMail;
         phishingRibbon.GetCurrentForm()?.Hide();
       }
       catch (Exception ex)
@@ -203,17 +203,17 @@ namespace SpamBeeOutlookAddin
       {
         ADXOlFormsCollectionItem phishingRibbon = regionsFormsManager.Items[2];
         if (window is Outlook.Explorer)
-          phishingRibbon.ExplorerItemTypes = ADXOlExplorerItemTypes.excMailItem;
+          phishingRibbon.ExplorerItemTypes = ADXOlExplorerItemTypes.olMailItem;
         else
-          phishingRibbon.InspectorItemTypes = ADXOlInspectorItemTypes.inmNormalMailItem;
-        phishingRibbon.DefaultRegionState = ADXRegionState.rsNormal;
+          phishingRibbon.InspectorItemTypes = ADXOlInspectorItemTypes.olMail;
+        phishingRibbon.DefaultRegionState = ADXRegionState.Normal;
         phishingRibbon.Enabled = true;
         phishingRibbon.IsMinimizedStateAllowed = false;
-        phishingRibbon.DefaultRegionState = ADXRegionState.rsNormal;
+        phishingRibbon.DefaultRegionState = ADXRegionState.Normal;
         phishingRibbon.ApplyTo(window);
         if (phishingRibbon.GetCurrentForm() != null)
         {
-          phishingRibbon.GetCurrentForm().RegionState = ADXRegionState.rsNormal;
+          phishingRibbon.GetCurrentForm().RegionState = ADXRegionState.Normal;
           phishingRibbon.GetCurrentForm().Show();
         }
       }
@@ -254,8 +254,8 @@ namespace SpamBeeOutlookAddin
            **/
           regionsFormsManager.Items[0].FormClassName = AddinName + "." + regionName;
           regionsFormsManager.Items[0].Enabled = true;
-          regionsFormsManager.Items[0].InspectorItemTypes = ADXOlInspectorItemTypes.inmNormalMailItem;
-          regionsFormsManager.Items[0].ExplorerItemTypes = ADXOlExplorerItemTypes.excMailItem;
+          regionsFormsManager.Items[0].InspectorItemTypes = ADXOlInspectorItemTypes.olMail;
+          regionsFormsManager.Items[0].ExplorerItemTypes = ADXOlExplorerItemTypes.olMailItem;
 
           regionsFormsManager.Items[0].ApplyTo(ActiveWindow);
           var frm = regionsFormsManager.Items[0].GetForm(ActiveWindow);
@@ -263,7 +263,7 @@ namespace SpamBeeOutlookAddin
           {
             if (frm != null)
             {
-              frm.RegionState = ADXRegionState.rsNormal;
+              frm.RegionState = ADXRegionState.Normal;
               frm.Visible = true;
               frm.Show();
               frm.Activate();
@@ -298,7 +298,7 @@ namespace SpamBeeOutlookAddin
             newForm.AlwaysShowHeader = true;
             newForm.CloseButton = true;
             newForm.Enabled = true;
-            newForm.DefaultRegionState = ADXRegionState.rsNormal;
+            newForm.DefaultRegionState = ADXRegionState.Normal;
 
             newForm.Cached = regionsFormsManager.Items[0].Cached;
             newForm.ExplorerLayout = regionsFormsManager.Items[0].ExplorerLayout;
@@ -320,9 +320,9 @@ namespace SpamBeeOutlookAddin
             
             // display only on one type of window
             if (showAsExplorer)
-              newForm.ExplorerItemTypes = ADXOlExplorerItemTypes.excMailItem;
+              newForm.ExplorerItemTypes = ADXOlExplorerItemTypes.olMailItem;
             else
-              newForm.InspectorItemTypes = ADXOlInspectorItemTypes.inmNormalMailItem;
+              newForm.InspectorItemTypes = ADXOlInspectorItemTypes.olMail;
             regionsFormsManager.Items.Add(newForm);
             regionsFormsManager.Items[1].ApplyTo(ActiveWindow);
             targetForm = regionsFormsManager.Items[1].FormInstances(regionsFormsManager.Items[1].FormInstanceCount - 1);
@@ -334,7 +334,7 @@ namespace SpamBeeOutlookAddin
             theForm.AlwaysShowHeader = true;
             theForm.CloseButton = true;
             theForm.Enabled = true;
-            theForm.DefaultRegionState = ADXRegionState.rsNormal;
+            theForm.DefaultRegionState = ADXRegionState.Normal;
 
             theForm.Cached = regionsFormsManager.Items[0].Cached;
             theForm.ExplorerAllowedDropRegions = regionsFormsManager.Items[0].ExplorerAllowedDropRegions;
@@ -355,9 +355,9 @@ namespace SpamBeeOutlookAddin
             theForm.ExplorerLayout = regionsFormsManager.Items[0].ExplorerLayout;
 
             if (showAsExplorer)
-              theForm.ExplorerItemTypes = ADXOlExplorerItemTypes.excMailItem;
+              theForm.ExplorerItemTypes = ADXOlExplorerItemTypes.olMailItem;
             else
-              theForm.InspectorItemTypes = ADXOlInspectorItemTypes.inmNormalMailItem;
+              theForm.InspectorItemTypes = ADXOlInspectorItemTypes.olMail;
             theForm.ApplyTo(ActiveWindow);
             Application.DoEvents();
             targetForm = theForm.FormInstances(theForm.FormInstanceCount - 1);

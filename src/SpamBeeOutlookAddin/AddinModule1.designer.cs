@@ -131,20 +131,20 @@ namespace SpamBeeOutlookAddin
       // reportsViews
       // 
       this.reportsViews.AlwaysShowHeader = true;
-      this.reportsViews.Cached = AddinExpress.OL.ADXOlCachingStrategy.acsNone;
+      this.reportsViews.Cached = AddinExpress.OL.ADXOlCachingStrategy.None;
       this.reportsViews.CloseButton = true;
-      this.reportsViews.DefaultRegionState = AddinExpress.OL.ADXRegionState.rsHidden;
+      this.reportsViews.DefaultRegionState = AddinExpress.OL.ADXRegionState.Hidden;
       this.reportsViews.Enabled = false;
       this.reportsViews.ExplorerAllowedDropRegions = ((AddinExpress.OL.ADXOlExplorerAllowedDropRegions)((((AddinExpress.OL.ADXOlExplorerAllowedDropRegions.ER_NORTH | AddinExpress.OL.ADXOlExplorerAllowedDropRegions.ER_EAST)
                   | AddinExpress.OL.ADXOlExplorerAllowedDropRegions.ER_WEST)
                   | AddinExpress.OL.ADXOlExplorerAllowedDropRegions.ER_SOUTH)));
-      this.reportsViews.ExplorerItemTypes = AddinExpress.OL.ADXOlExplorerItemTypes.excMailItem;
-      this.reportsViews.ExplorerLayout = AddinExpress.OL.ADXOlExplorerLayout.exlWebView;
+      this.reportsViews.ExplorerItemTypes = AddinExpress.OL.ADXOlExplorerItemTypes.olMailItem;
+      this.reportsViews.ExplorerLayout = AddinExpress.OL.ADXOlExplorerLayout.WebViewPane;
       this.reportsViews.FormClassName = "SpamBeeOutlookAddin.reportEmailView";
       this.reportsViews.InspectorAllowedDropRegions = ((AddinExpress.OL.ADXOlInspectorAllowedDropRegions)(((AddinExpress.OL.ADXOlInspectorAllowedDropRegions.NORTH | AddinExpress.OL.ADXOlInspectorAllowedDropRegions.EAST)
                   | AddinExpress.OL.ADXOlInspectorAllowedDropRegions.SOUTH)));
       this.reportsViews.InspectorLayout = AddinExpress.OL.ADXOlInspectorLayout.inlBanner;
-      this.reportsViews.InspectorMode = AddinExpress.OL.ADXOlInspectorMode.inmNormalMailItem;
+      this.reportsViews.InspectorMode = AddinExpress.OL.ADXOlInspectorMode.Read;
       this.reportsViews.IsDragDropAllowed = true;
       this.reportsViews.IsMinimizedStateAllowed = false;
       this.reportsViews.UseOfficeThemeForBackground = false;
@@ -152,21 +152,21 @@ namespace SpamBeeOutlookAddin
       // emlViews
       // 
       this.emlViews.AlwaysShowHeader = true;
-      this.emlViews.Cached = AddinExpress.OL.ADXOlCachingStrategy.acsNone;
+      this.emlViews.Cached = AddinExpress.OL.ADXOlCachingStrategy.None;
       this.emlViews.CloseButton = true;
-      this.emlViews.DefaultRegionState = AddinExpress.OL.ADXRegionState.rsHidden;
+      this.emlViews.DefaultRegionState = AddinExpress.OL.ADXRegionState.Hidden;
       this.emlViews.Enabled = false;
       this.emlViews.ExplorerAllowedDropRegions = ((AddinExpress.OL.ADXOlExplorerAllowedDropRegions)((((AddinExpress.OL.ADXOlExplorerAllowedDropRegions.ER_NORTH | AddinExpress.OL.ADXOlExplorerAllowedDropRegions.ER_EAST)
                   | AddinExpress.OL.ADXOlExplorerAllowedDropRegions.ER_WEST)
                   | AddinExpress.OL.ADXOlExplorerAllowedDropRegions.ER_SOUTH)));
-      this.emlViews.ExplorerItemTypes = AddinExpress.OL.ADXOlExplorerItemTypes.excMailItem;
-      this.emlViews.ExplorerLayout = AddinExpress.OL.ADXOlExplorerLayout.exlWebView;
+      this.emlViews.ExplorerItemTypes = AddinExpress.OL.ADXOlExplorerItemTypes.olMailItem;
+      this.emlViews.ExplorerLayout = AddinExpress.OL.ADXOlExplorerLayout.WebViewPane;
       this.emlViews.FormClassName = "SpamBeeOutlookAddin.reportEmailView";
       this.emlViews.InspectorAllowedDropRegions = ((AddinExpress.OL.ADXOlInspectorAllowedDropRegions)(((AddinExpress.OL.ADXOlInspectorAllowedDropRegions.NORTH | AddinExpress.OL.ADXOlInspectorAllowedDropRegions.EAST)
                   | AddinExpress.OL.ADXOlInspectorAllowedDropRegions.SOUTH)));
-      this.emlViews.InspectorItemTypes = AddinExpress.OL.ADXOlInspectorItemTypes.inmNormalMailItem;
+      this.emlViews.InspectorItemTypes = AddinExpress.OL.ADXOlInspectorItemTypes.olMail;
       this.emlViews.InspectorLayout = AddinExpress.OL.ADXOlInspectorLayout.inlBanner;
-      this.emlViews.InspectorMode = AddinExpress.OL.ADXOlInspectorMode.inmNormalMailItem;
+      this.emlViews.InspectorMode = AddinExpress.OL.ADXOlInspectorMode.Read;
       this.emlViews.IsDragDropAllowed = true;
       this.emlViews.IsMinimizedStateAllowed = false;
       this.emlViews.UseOfficeThemeForBackground = false;
@@ -174,15 +174,15 @@ namespace SpamBeeOutlookAddin
       // phishingAlert
       // 
       this.phishingAlert.Cached = AddinExpress.OL.ADXOlCachingStrategy.acsOutlookItemSpecific;
-      this.phishingAlert.DefaultRegionState = AddinExpress.OL.ADXRegionState.rsHidden;
+      this.phishingAlert.DefaultRegionState = AddinExpress.OL.ADXRegionState.Hidden;
       this.phishingAlert.ExplorerAllowedDropRegions = ((AddinExpress.OL.ADXOlExplorerAllowedDropRegions)((AddinExpress.OL.ADXOlExplorerAllowedDropRegions.ER_RIBBON)));
-      this.phishingAlert.ExplorerItemTypes = AddinExpress.OL.ADXOlExplorerItemTypes.excMailItem;
+      this.phishingAlert.ExplorerItemTypes = AddinExpress.OL.ADXOlExplorerItemTypes.olMailItem;
       this.phishingAlert.ExplorerLayout = AddinExpress.OL.ADXOlExplorerLayout.exlRibbon;
       this.phishingAlert.FormClassName = "SpamBeeOutlookAddin.phishingEmailRibbonView";
       this.phishingAlert.InspectorAllowedDropRegions = ((AddinExpress.OL.ADXOlInspectorAllowedDropRegions)((AddinExpress.OL.ADXOlInspectorAllowedDropRegions.RIBBON)));
-      this.phishingAlert.InspectorItemTypes = AddinExpress.OL.ADXOlInspectorItemTypes.inmNormalMailItem;
+      this.phishingAlert.InspectorItemTypes = AddinExpress.OL.ADXOlInspectorItemTypes.olMail;
       this.phishingAlert.InspectorLayout = AddinExpress.OL.ADXOlInspectorLayout.inlRibbon;
-      this.phishingAlert.InspectorMode = AddinExpress.OL.ADXOlInspectorMode.inmNormalMailItem;
+      this.phishingAlert.InspectorMode = AddinExpress.OL.ADXOlInspectorMode.Read;
       this.phishingAlert.IsMinimizedStateAllowed = false;
       this.phishingAlert.Splitter = AddinExpress.OL.ADXOlSplitterBehavior.splDefault;
       this.phishingAlert.UseOfficeThemeForBackground = false;

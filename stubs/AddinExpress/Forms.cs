@@ -9,27 +9,27 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace AddinExpress.OL
 {
-    public enum ADXRegionState { rsNormal, rsMinimized, rsHidden }
+    public enum ADXRegionState { Normal, Minimized, Hidden }
 
     [Flags]
-    public enum ADXOlExplorerItemTypes { NULL = 0, excMailItem = 1, excContactItem = 2, excTaskItem = 4, excAppointmentItem = 8 }
+    public enum ADXOlExplorerItemTypes { NULL = 0, olMailItem = 1, olContactItem = 2, olTaskItem = 4, olAppointmentItem = 8 }
 
     [Flags]
-    public enum ADXOlInspectorItemTypes { NULL = 0, inmNormalMailItem = 1, inmContactItem = 2, inmTaskItem = 4, inmAppointmentItem = 8 }
+    public enum ADXOlInspectorItemTypes { NULL = 0, olMail = 1, olContact = 2, olTask = 4, olAppointment = 8 }
 
-    public enum ADXOlCachingStrategy { acsNone, acsOutlookItemSpecific }
+    public enum ADXOlCachingStrategy { None, acsOutlookItemSpecific }
 
     [Flags]
     public enum ADXOlExplorerAllowedDropRegions { ER_NORTH = 1, ER_EAST = 2, ER_WEST = 4, ER_SOUTH = 8, ER_RIBBON = 16 }
 
-    public enum ADXOlExplorerLayout { exlWebView, exlRibbon }
+    public enum ADXOlExplorerLayout { WebViewPane, exlRibbon }
 
     [Flags]
     public enum ADXOlInspectorAllowedDropRegions { NORTH = 1, EAST = 2, WEST = 4, SOUTH = 8, RIBBON = 16 }
 
     public enum ADXOlInspectorLayout { inlBanner, inlRibbon }
 
-    public enum ADXOlInspectorMode { inmNormalMailItem }
+    public enum ADXOlInspectorMode { Read }
 
     public enum ADXOlSplitterBehavior { splDefault, splNone }
 
@@ -59,7 +59,7 @@ namespace AddinExpress.OL
             set
             {
                 regionState = value;
-                if (value == ADXRegionState.rsHidden && Visible)
+                if (value == ADXRegionState.Hidden && Visible)
                     Hide();
             }
         }
@@ -228,7 +228,7 @@ namespace AddinExpress.OL
                 }
                 if (form == null)
                     form = Create(window);
-                if (DefaultRegionState == ADXRegionState.rsHidden)
+                if (DefaultRegionState == ADXRegionState.Hidden)
                     return;
                 form.RegionState = DefaultRegionState;
                 bool wasVisible = form.Visible;
