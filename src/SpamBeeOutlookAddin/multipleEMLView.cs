@@ -58,7 +58,7 @@ namespace SpamBeeOutlookAddin
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void prevButton_Click(object sender, EventArgs e)
         {
 
             if (numberDisplayed > 0)
@@ -68,7 +68,7 @@ namespace SpamBeeOutlookAddin
             }
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void nextButton_Click(object sender, EventArgs e)
         {
 
             if (numberDisplayed + 1 < reportsList.Count)

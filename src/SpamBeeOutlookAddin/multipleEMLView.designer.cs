@@ -87,7 +87,7 @@ namespace SpamBeeOutlookAddin {
             this.prevButton.TabIndex = 1;
             this.prevButton.Text = "<";
             this.prevButton.UseVisualStyleBackColor = true;
-            this.prevButton.Click += new System.EventHandler(this.button1_Click);
+            this.prevButton.Click += new System.EventHandler(this.prevButton_Click);
             // 
             // nextButton
             // 
@@ -98,7 +98,7 @@ namespace SpamBeeOutlookAddin {
             this.nextButton.TabIndex = 2;
             this.nextButton.Text = ">";
             this.nextButton.UseVisualStyleBackColor = true;
-            this.nextButton.Click += new System.EventHandler(this.button2_Click);
+            this.nextButton.Click += new System.EventHandler(this.nextButton_Click);
             // 
             // pagerLabel
             // 
