@@ -37,7 +37,7 @@ namespace StopPhishing
         static internal event EventHandler<onReportUpdateEventArgs> OnReportUpdate = delegate {};
         static internal event EventHandler<onPhishingEventArgs> OnPhishingDetected = delegate { };
 
-        private static System.Timers.Timer updateTimer = null;
+        private static System.Timers.Timer clearCacheTimer = null;
 
         private static Dictionary<uint, uint[]> hashLinkArray = new Dictionary<uint, uint[]>();
         private static Dictionary<uint, uint> hashLinkById = new Dictionary<uint, uint>();
@@ -133,15 +133,15 @@ namespace StopPhishing
                     checkedMailIds.Add(mailId, new cachedCheck(positive));
                 }
             }
-            if (updateTimer == null) setClearCacheTimer();
+            if (clearCacheTimer == null) setClearCacheTimer();
         }
 
         private static void setClearCacheTimer() {
-            if (updateTimer == null) {
-                updateTimer=new System.Timers.Timer();
-                updateTimer.Interval = 15 * 60 * 1000;      // 15 minutes
-                updateTimer.Elapsed += new ElapsedEventHandler(clearCheckCache);
-                updateTimer.Enabled = true;
+            if (clearCacheTimer == null) {
+                clearCacheTimer=new System.Timers.Timer();
+                clearCacheTimer.Interval = 15 * 60 * 1000;      // 15 minutes
+                clearCacheTimer.Elapsed += new ElapsedEventHandler(clearCheckCache);
+                clearCacheTimer.Enabled = true;
             }
             return;
         }
@@ -1007,7 +1007,7 @@ namespace StopPhishing
             {
                 path = path.Trim(new[] { ' ' });
                 string endBySlash = path!=null && Regex.IsMatch(path, "/$", RegexOptions.IgnoreCase) ? "/" : "";
-                myArray hostnames = new myArray(hostname.Split('.'));
+                jsArray hostnames = new jsArray(hostname.Split('.'));
                 
                 if (hostnames.Length <= 1){
                     onPhishingCallback(0);
@@ -1035,7 +1035,7 @@ namespace StopPhishing
                         }
                     }
 
-                    myArray pathnames = new myArray(path.Split('/'));
+                    jsArray pathnames = new jsArray(path.Split('/'));
                     if (pathnames.First().Length == 0) pathnames.Shift();
                     if (pathnames.Last().Length == 0) pathnames.Pop();
                     while (pathnames.Count >= 0)
@@ -1252,7 +1252,7 @@ namespace StopPhishing
         /// </summary>
         internal class AsyncURLChecker
         {
-            public delegate void AsyncMethodCheckURLs(HashSet<string> reports);
+            public delegate void AsyncMethodCheckURLs(HashSet<string> urls);
 
             //This method is Asynchronised...but wait till to get executed.
             internal void URLsChecker(HashSet<string> urls)
@@ -1386,7 +1386,7 @@ namespace StopPhishing
             }));
         }
 
-        internal class myArray
+        internal class jsArray
         {
             LinkedList<String> t;
             internal int Count
@@ -1403,7 +1403,7 @@ namespace StopPhishing
                     return t.Count;
                 }
             }
-            internal myArray(String[] s)
+            internal jsArray(String[] s)
             {
                 t = new LinkedList<string>(s);
             }
@@ -1465,10 +1465,10 @@ namespace StopPhishing
 
                 return result;
             }
-            internal myArray Splice(Int32 start, Int32 nbElement = -1)
+            internal jsArray Splice(Int32 start, Int32 nbElement = -1)
             {
                 if (t == null)
-                    return new myArray(new string[] { });
+                    return new jsArray(new string[] { });
 
                 if (nbElement == -1)
                     nbElement = t.Count;
@@ -1487,7 +1487,7 @@ namespace StopPhishing
                         t.Remove(t.ElementAt(start));
                 }
 
-                myArray _result = new myArray(result);
+                jsArray _result = new jsArray(result);
 
                 return _result;
             }
