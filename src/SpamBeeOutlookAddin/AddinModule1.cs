@@ -167,11 +167,11 @@ namespace SpamBeeOutlookAddin
         for (int i = 0; i < regionsFormsManager.Items.Count; i++)
         {
           regionsFormsManager.Items[i].DefaultRegionState = ADXRegionState.Hidden;
-          ADXOlFormsCollectionItem ts = regionsFormsManager.Items[i];
-          ts.InspectorItemTypes = ADXOlInspectorItemTypes.NULL;
-          ts.ExplorerItemTypes = ADXOlExplorerItemTypes.NULL;
-          for (int j = 0; j < ts.FormInstanceCount; j++)
-            ts.FormInstances(j).Hide();
+          ADXOlFormsCollectionItem formsItem = regionsFormsManager.Items[i];
+          formsItem.InspectorItemTypes = ADXOlInspectorItemTypes.NULL;
+          formsItem.ExplorerItemTypes = ADXOlExplorerItemTypes.NULL;
+          for (int j = 0; j < formsItem.FormInstanceCount; j++)
+            formsItem.FormInstances(j).Hide();
         }
       }
       catch (Exception ex)
@@ -294,73 +294,73 @@ namespace SpamBeeOutlookAddin
           // only display last ADXOlFormsCollectionItem, hides if exists, creates otherwise
           if (regionsFormsManager.Items.Count < 3)
           {
-            ADXOlFormsCollectionItem newForm = new ADXOlFormsCollectionItem(GetContainer());
-            newForm.AlwaysShowHeader = true;
-            newForm.CloseButton = true;
-            newForm.Enabled = true;
-            newForm.DefaultRegionState = ADXRegionState.Normal;
+            ADXOlFormsCollectionItem newItem = new ADXOlFormsCollectionItem(GetContainer());
+            newItem.AlwaysShowHeader = true;
+            newItem.CloseButton = true;
+            newItem.Enabled = true;
+            newItem.DefaultRegionState = ADXRegionState.Normal;
 
-            newForm.Cached = regionsFormsManager.Items[0].Cached;
-            newForm.ExplorerLayout = regionsFormsManager.Items[0].ExplorerLayout;
-            newForm.ExplorerAllowedDropRegions = regionsFormsManager.Items[0].ExplorerAllowedDropRegions;
-            newForm.ExplorerItemTypes = regionsFormsManager.Items[0].ExplorerItemTypes;
-            newForm.FormClassName = AddinName + "." + regionName;
-            newForm.IsDragDropAllowed = regionsFormsManager.Items[0].IsDragDropAllowed;
-            newForm.IsHiddenStateAllowed = regionsFormsManager.Items[0].IsHiddenStateAllowed;
-            newForm.IsMinimizedStateAllowed = regionsFormsManager.Items[0].IsMinimizedStateAllowed;
-            newForm.IsNormalStateAllowed = regionsFormsManager.Items[0].IsNormalStateAllowed;
-            newForm.RegionBorder = regionsFormsManager.Items[0].RegionBorder;
-            newForm.Splitter = regionsFormsManager.Items[0].Splitter;
-            newForm.SplitterSize = regionsFormsManager.Items[0].SplitterSize;
-            newForm.UseOfficeThemeForBackground = regionsFormsManager.Items[0].UseOfficeThemeForBackground;
-            newForm.InspectorAllowedDropRegions = regionsFormsManager.Items[0].InspectorAllowedDropRegions;
-            newForm.InspectorItemTypes = regionsFormsManager.Items[0].InspectorItemTypes;
-            newForm.InspectorLayout = regionsFormsManager.Items[0].InspectorLayout;
-            newForm.InspectorMode = regionsFormsManager.Items[0].InspectorMode;
+            newItem.Cached = regionsFormsManager.Items[0].Cached;
+            newItem.ExplorerLayout = regionsFormsManager.Items[0].ExplorerLayout;
+            newItem.ExplorerAllowedDropRegions = regionsFormsManager.Items[0].ExplorerAllowedDropRegions;
+            newItem.ExplorerItemTypes = regionsFormsManager.Items[0].ExplorerItemTypes;
+            newItem.FormClassName = AddinName + "." + regionName;
+            newItem.IsDragDropAllowed = regionsFormsManager.Items[0].IsDragDropAllowed;
+            newItem.IsHiddenStateAllowed = regionsFormsManager.Items[0].IsHiddenStateAllowed;
+            newItem.IsMinimizedStateAllowed = regionsFormsManager.Items[0].IsMinimizedStateAllowed;
+            newItem.IsNormalStateAllowed = regionsFormsManager.Items[0].IsNormalStateAllowed;
+            newItem.RegionBorder = regionsFormsManager.Items[0].RegionBorder;
+            newItem.Splitter = regionsFormsManager.Items[0].Splitter;
+            newItem.SplitterSize = regionsFormsManager.Items[0].SplitterSize;
+            newItem.UseOfficeThemeForBackground = regionsFormsManager.Items[0].UseOfficeThemeForBackground;
+            newItem.InspectorAllowedDropRegions = regionsFormsManager.Items[0].InspectorAllowedDropRegions;
+            newItem.InspectorItemTypes = regionsFormsManager.Items[0].InspectorItemTypes;
+            newItem.InspectorLayout = regionsFormsManager.Items[0].InspectorLayout;
+            newItem.InspectorMode = regionsFormsManager.Items[0].InspectorMode;
             
             // display only on one type of window
             if (showAsExplorer)
-              newForm.ExplorerItemTypes = ADXOlExplorerItemTypes.olMailItem;
+              newItem.ExplorerItemTypes = ADXOlExplorerItemTypes.olMailItem;
             else
-              newForm.InspectorItemTypes = ADXOlInspectorItemTypes.olMail;
-            regionsFormsManager.Items.Add(newForm);
+              newItem.InspectorItemTypes = ADXOlInspectorItemTypes.olMail;
+            regionsFormsManager.Items.Add(newItem);
             regionsFormsManager.Items[1].ApplyTo(ActiveWindow);
             targetForm = regionsFormsManager.Items[1].FormInstances(regionsFormsManager.Items[1].FormInstanceCount - 1);
           }
           else
           {
             // reusing the second form
-            ADXOlFormsCollectionItem theForm = regionsFormsManager.Items[1];
-            theForm.AlwaysShowHeader = true;
-            theForm.CloseButton = true;
-            theForm.Enabled = true;
-            theForm.DefaultRegionState = ADXRegionState.Normal;
+            ADXOlFormsCollectionItem reusedItem = regionsFormsManager.Items[1];
+            reusedItem.AlwaysShowHeader = true;
+            reusedItem.CloseButton = true;
+            reusedItem.Enabled = true;
+            reusedItem.DefaultRegionState = ADXRegionState.Normal;
 
-            theForm.Cached = regionsFormsManager.Items[0].Cached;
-            theForm.ExplorerAllowedDropRegions = regionsFormsManager.Items[0].ExplorerAllowedDropRegions;
-            theForm.ExplorerItemTypes = regionsFormsManager.Items[0].ExplorerItemTypes;
-            theForm.IsDragDropAllowed = regionsFormsManager.Items[0].IsDragDropAllowed;
-            theForm.IsHiddenStateAllowed = regionsFormsManager.Items[0].IsHiddenStateAllowed;
-            theForm.IsMinimizedStateAllowed = regionsFormsManager.Items[0].IsMinimizedStateAllowed;
-            theForm.IsNormalStateAllowed = regionsFormsManager.Items[0].IsNormalStateAllowed;
-            theForm.RegionBorder = regionsFormsManager.Items[0].RegionBorder;
-            theForm.Splitter = regionsFormsManager.Items[0].Splitter;
-            theForm.SplitterSize = regionsFormsManager.Items[0].SplitterSize;
-            theForm.UseOfficeThemeForBackground = regionsFormsManager.Items[0].UseOfficeThemeForBackground;
-            theForm.InspectorAllowedDropRegions = regionsFormsManager.Items[0].InspectorAllowedDropRegions;
-            theForm.InspectorItemTypes = regionsFormsManager.Items[0].InspectorItemTypes;
-            theForm.InspectorLayout = regionsFormsManager.Items[0].InspectorLayout;
-            theForm.InspectorMode = regionsFormsManager.Items[0].InspectorMode;
-            theForm.FormClassName = AddinName + "." + regionName;
-            theForm.ExplorerLayout = regionsFormsManager.Items[0].ExplorerLayout;
+            reusedItem.Cached = regionsFormsManager.Items[0].Cached;
+            reusedItem.ExplorerAllowedDropRegions = regionsFormsManager.Items[0].ExplorerAllowedDropRegions;
+            reusedItem.ExplorerItemTypes = regionsFormsManager.Items[0].ExplorerItemTypes;
+            reusedItem.IsDragDropAllowed = regionsFormsManager.Items[0].IsDragDropAllowed;
+            reusedItem.IsHiddenStateAllowed = regionsFormsManager.Items[0].IsHiddenStateAllowed;
+            reusedItem.IsMinimizedStateAllowed = regionsFormsManager.Items[0].IsMinimizedStateAllowed;
+            reusedItem.IsNormalStateAllowed = regionsFormsManager.Items[0].IsNormalStateAllowed;
+            reusedItem.RegionBorder = regionsFormsManager.Items[0].RegionBorder;
+            reusedItem.Splitter = regionsFormsManager.Items[0].Splitter;
+            reusedItem.SplitterSize = regionsFormsManager.Items[0].SplitterSize;
+            reusedItem.UseOfficeThemeForBackground = regionsFormsManager.Items[0].UseOfficeThemeForBackground;
+            reusedItem.InspectorAllowedDropRegions = regionsFormsManager.Items[0].InspectorAllowedDropRegions;
+            reusedItem.InspectorItemTypes = regionsFormsManager.Items[0].InspectorItemTypes;
+            reusedItem.InspectorLayout = regionsFormsManager.Items[0].InspectorLayout;
+            reusedItem.InspectorMode = regionsFormsManager.Items[0].InspectorMode;
+            reusedItem.FormClassName = AddinName + "." + regionName;
+            reusedItem.ExplorerLayout = regionsFormsManager.Items[0].ExplorerLayout;
 
             if (showAsExplorer)
-              theForm.ExplorerItemTypes = ADXOlExplorerItemTypes.olMailItem;
+              reusedItem.ExplorerItemTypes = ADXOlExplorerItemTypes.olMailItem;
             else
-              theForm.InspectorItemTypes = ADXOlInspectorItemTypes.olMail;
-            theForm.ApplyTo(ActiveWindow);
+              reusedItem.InspectorItemTypes = ADXOlInspectorItemTypes.olMail;
+            reusedItem.ApplyTo(ActiveWindow);
             Application.DoEvents();
-            targetForm = theForm.FormInstances(theForm.FormInstanceCount - 1);
+            targetForm = reusedItem.FormInstances(reusedItem.FormInstanceCount - 1);
           }
         }
       }
@@ -973,10 +973,10 @@ namespace SpamBeeOutlookAddin
       if (MAPIItem != null)
       {
         // init Redemption objects
-        Redemption.SafeMailItem MailItem = null;
+        Redemption.SafeMailItem safeMailItem = null;
         try
         {
-          MailItem = RedemptionLoader.new_SafeMailItem();
+          safeMailItem = RedemptionLoader.new_SafeMailItem();
         }
         catch (Exception exception)
         {
@@ -989,9 +989,9 @@ namespace SpamBeeOutlookAddin
           string fileTempPath = null;
           try
           {
-            MailItem.Item = (Microsoft.Office.Interop.Outlook.MailItem) item;
+            safeMailItem.Item = (Microsoft.Office.Interop.Outlook.MailItem) item;
             fileTempPath = Path.GetTempFileName();
-            MailItem.SaveAs(fileTempPath, 1031);
+            safeMailItem.SaveAs(fileTempPath, 1031);
             payload = File.ReadAllText(fileTempPath);
             File.Delete(fileTempPath);
           }
@@ -1013,7 +1013,7 @@ namespace SpamBeeOutlookAddin
         finally
         {
           MAPIItem = null;
-          MailItem = null;
+          safeMailItem = null;
         }
       }
 
@@ -1441,15 +1441,15 @@ namespace SpamBeeOutlookAddin
     }
 
     bool canConnect = true;
-    private int InspectorActivate = 0;
+    private int inspectorActivateEventCount = 0;
     private void adxOutlookAppEvents1_InspectorActivate(object sender, object inspector, string folderName)
     {
       try
       {
-        InspectorActivate++;
-        if (InspectorActivate == 1)
+        inspectorActivateEventCount++;
+        if (inspectorActivateEventCount == 1)
           return;
-        else InspectorActivate = 0;
+        else inspectorActivateEventCount = 0;
         if ((inspector as Outlook.Inspector).WindowState != Outlook.OlWindowState.olMaximized
             && (inspector as Outlook.Inspector).WindowState != Outlook.OlWindowState.olNormalWindow)
           return;
