@@ -429,7 +429,7 @@ namespace StopPhishing
                         lock (checkHostHashCache) {
                             checkHostHashCache.Clear();
                         }
-                        latestResetTimeStamp = (double)AddinModule.DateTimeToUnixTimeStamp(DateTime.UtcNow);
+                        latestResetTimeStamp = AddinModule.DateTimeToUnixTimeStamp(DateTime.UtcNow);
                         callbacked = true;
                         if (callback != null) callback?.Invoke();
                     }));
@@ -559,7 +559,7 @@ namespace StopPhishing
                     hashLinkArray.Clear();
                     hashLinkById.Clear();
                 }
-                latestResetTimeStamp = (double)AddinModule.DateTimeToUnixTimeStamp(DateTime.UtcNow);
+                latestResetTimeStamp = AddinModule.DateTimeToUnixTimeStamp(DateTime.UtcNow);
                 latestTimeStamp = -1;
                 saveDB(-1);
             } catch (Exception e)
@@ -995,7 +995,7 @@ namespace StopPhishing
             } catch (Exception e)
             {
                 AddinModule.DebugWriteLine("XXH : Exception :"+e.Message,false);
-                return (uint)0;
+                return 0;
             }
         }
 
@@ -1436,34 +1436,28 @@ namespace StopPhishing
                 if (t == null || t.Count == 0)
                     return null;
 
-                string result = t.First();
-                return result;
+                return t.First();
             }
             internal String Last()
             {
                 if (t == null || t.Count == 0)
                     return null;
 
-                string result = t.Last();
-                return result;
+                return t.Last();
             }
             internal String Join(String c)
             {
                 if (t == null)
                     return "";
 
-                string result = String.Join(c, t);
-
-                return result;
+                return String.Join(c, t);
             }
             internal String Join(Char c)
             {
                 if (t == null)
                     return "";
 
-                string result = String.Join(c.ToString(), t);
-
-                return result;
+                return String.Join(c.ToString(), t);
             }
             internal jsArray Splice(Int32 start, Int32 nbElement = -1)
             {
@@ -1487,9 +1481,7 @@ namespace StopPhishing
                         t.Remove(t.ElementAt(start));
                 }
 
-                jsArray _result = new jsArray(result);
-
-                return _result;
+                return new jsArray(result);
             }
         }
 
