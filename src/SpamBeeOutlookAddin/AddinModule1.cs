@@ -604,7 +604,7 @@ namespace SpamBeeOutlookAddin
                   {
                     showRegionByName("singleEMLView", true, false, currentWindow, (formDisplayed) =>
                     {
-                      singleEMLView frmDisplayed = (singleEMLView) formDisplayed as singleEMLView;
+                      singleEMLView frmDisplayed = formDisplayed as singleEMLView;
                       frmDisplayed.singleEMLContent.Text = cutEML(msgBody);
                       frmDisplayed.Activate();
                       clickOnViewEMLHandler = null;
@@ -1171,9 +1171,6 @@ namespace SpamBeeOutlookAddin
           junkFolderPath = junkFolder.FullFolderPath;
         }
 
-        Outlook.MAPIFolder defaultJunkFolderForCurrentRecipient =
-          currentItemParent.Store.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderJunk);
-
         status = (currentItemParent.FullFolderPath.Equals(junkFolderPath));
       }
       catch (Exception exception)
@@ -1610,8 +1607,7 @@ namespace SpamBeeOutlookAddin
         }
 
         Outlook.Folder itemParent = (Outlook.Folder) mailOpen.Parent;
-        HashSet<string> URLs;
-        URLs = new HashSet<string>();
+        HashSet<string> URLs = new HashSet<string>();
         HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
         doc.LoadHtml(mailOpen.HTMLBody);
 
@@ -1846,7 +1842,6 @@ namespace SpamBeeOutlookAddin
         }
 
         HttpWebRequest httpWebRequest = (HttpWebRequest) WebRequest.Create(Properties.Resources.UrlLatestVersion);
-        byte[] byteArray = System.Text.Encoding.ASCII.GetBytes("");
         httpWebRequest.Method = "GET";
         httpWebRequest.ContentType = "application/x-www-form-urlencoded";
         response = (HttpWebResponse) httpWebRequest.GetResponse();
