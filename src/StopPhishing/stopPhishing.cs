@@ -999,6 +999,11 @@ namespace StopPhishing
             }
         }
 
+        private static bool isListed(uint hash)
+        {
+            lock (lockDBMT) return (hashLinkArray.ContainsKey(hash)) && (!hashLinkFalsePositive.Contains(hash));
+        }
+
         private static bool CheckHostPathCombination(string hostname, bool ipv4v6Addr, string port, string path, string query, Action<uint> onPhishingCallback)
         {
             AddinModule.DebugWriteLine("CheckHostPathCombination - in - Thread Id : " + Thread.CurrentThread.ManagedThreadId.ToString());
@@ -1025,9 +1030,7 @@ namespace StopPhishing
                     
                     if (query.Length > 0) {
                         hashCanon = XXH(h + port + path + query);
-                        bool listed;
-                        lock (lockDBMT) listed = (hashLinkArray.ContainsKey(hashCanon)) && (!hashLinkFalsePositive.Contains(hashCanon));
-                        if (listed)
+                        if (isListed(hashCanon))
                         {
                             AddinModule.DebugWriteLine("Hash for " + h + port + path + query + " = " + hashCanon.ToString());
                             checkHostHash(hostname, hashCanon, hashFullCanonLink, onPhishingCallback);
@@ -1056,9 +1059,7 @@ namespace StopPhishing
 
                         hashCanon = XXH(h + port + p);
 
-                        bool listed;
-                        lock (lockDBMT) listed = (hashLinkArray.ContainsKey(hashCanon)) && (!hashLinkFalsePositive.Contains(hashCanon));
-                        if (listed)
+                        if (isListed(hashCanon))
                         {
                             checkHostHash(h, hashCanon, hashFullCanonLink, onPhishingCallback);
                             AddinModule.DebugWriteLine("URL : " + h + port + p + " hashFullCanonLink=" + hashFullCanonLink + " , hashCanonLink=" + hashCanon.ToString() + " probably phishing");
@@ -1178,6 +1179,16 @@ namespace StopPhishing
             bool phishingDetected = false;
 
             int expecting = uriStringArray.Count;
+            // the result task starts once every link has been checked, failed or been skipped
+            void linkDone()
+            {
+                if (Interlocked.Decrement(ref expecting) == 0)
+                {
+                    expecting = -1;
+                    t.Start();
+                }
+            }
+
             foreach(string uriString in uriStringArray.ToList())
             {
                 try {
@@ -1209,28 +1220,19 @@ namespace StopPhishing
                                     }
                                     AddinModule.DebugWriteLine("checkURLs - PHISHING DETECTED - URL : " + inspectedUri);
                                 }
-                                if (Interlocked.Decrement(ref expecting) == 0)
-                                {
-                                    expecting = -1;
-                                    t.Start();
-                                }
+                                linkDone();
                                 return;
                             })
                         );
                     }
-                    else if (Interlocked.Decrement(ref expecting) == 0)
+                    else
                     {
-                        expecting = -1;
-                        t.Start();
+                        linkDone();
                     }
                 } catch (Exception e)
                 {
                     AddinModule.DebugWriteLine("checkURLs - Got Exception " + e.Message + " " + e.StackTrace,true);
-                    if (Interlocked.Decrement(ref expecting) == 0)
-                    {
-                        expecting = -1;
-                        t.Start();
-                    }
+                    linkDone();
                 }
             }            
 
